@@ -1,0 +1,2 @@
+// Enumerations
+public enum EType { SALARY, SALES, HOURLY, CONTRACT };
