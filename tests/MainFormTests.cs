@@ -132,7 +132,7 @@ namespace ElveVex.Tests
                 this.Menu("Save");
             Assert.True(File.Exists(path));
             this.Menu("Close");
-            Assert.Equal(0, this.StaffList.Items.Count);
+            Assert.Empty(this.StaffList.Items);
 
             using (FileDialogs.Answer(path))
                 this.Menu("Open");
@@ -148,7 +148,7 @@ namespace ElveVex.Tests
             this.Add(EType.SALARY, "1", "Smith", "MonthlySalary", "");
 
             Assert.Equal("Each number field needs a number.", this.Output);
-            Assert.Equal(0, this.StaffList.Items.Count);
+            Assert.Empty(this.StaffList.Items);
         }
     }
 }

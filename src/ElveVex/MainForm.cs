@@ -41,8 +41,8 @@ namespace ElveVex
             this.AddField("Season", this.seasonBox, 490, 191);
             this.AddButton("Add", 10, 80, this.AddEmployee);
             this.AddButton("Update", 92, 80, this.UpdateSelected);
-            this.AddButton("Find by ID", 174, 95, () => this.Select(this.staff.SearchByID(this.Controls["EmpID"].Text)));
-            this.AddButton("Find by last name", 271, 125, () => this.Select(this.staff.SearchByLastName(this.Controls["LastName"].Text)));
+            this.AddButton("Find by ID", 174, 95, () => this.SelectEmployee(this.staff.SearchByID(this.Controls["EmpID"].Text)));
+            this.AddButton("Find by last name", 271, 125, () => this.SelectEmployee(this.staff.SearchByLastName(this.Controls["LastName"].Text)));
             this.AddButton("Add course", 398, 100, this.AddCourse);
             this.AddButton("Show courses", 500, 105, () => this.Report(this.Selected().ShowCourses()));
             this.AddButton("Reimbursement", 607, 115, () => this.Report(this.Selected().ReimbursedCredits()));
@@ -147,7 +147,7 @@ namespace ElveVex
             }
             this.staff.Add(employee);
             this.ShowStaff();
-            this.Select(employee);
+            this.SelectEmployee(employee);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace ElveVex
             else
                 ((Contract)employee).Update(p[1], p[2], p[3], p[4], p[5], p[6], p[7], p[8], this.Number("ContractWage"), this.Controls["Agency"].Text);
             this.ShowStaff();
-            this.Select(employee);
+            this.SelectEmployee(employee);
         }
 
         private void AddCourse()
@@ -180,7 +180,7 @@ namespace ElveVex
         /// <summary>
         /// Selects the given employee in the list, or says there is no match for null.
         /// </summary>
-        private void Select(Employee employee)
+        private void SelectEmployee(Employee employee)
         {
             for (int i = 0; i < this.staff.Count(); i++)
             {
