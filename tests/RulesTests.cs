@@ -43,18 +43,20 @@ namespace ElveVex.Tests
         }
 
         [Fact]
-        public void ARepeatedCourseIDIsRefusedAndCoursesListInIDOrder()
+        public void ARepeatedCourseIDOrAYearOutOfRangeIsRefusedAndCoursesListInIDOrder()
         {
             Employee employee = Make("Sales");
             employee.AddCourse("B2", "Biology", 3.0, "2015-01-01", 3, 2015, 0);
             employee.AddCourse("A1", "Art", 3.0, "2015-01-01", 1, 2015, 0);
 
             Assert.Throws<ArgumentException>(() => employee.AddCourse("B2", "Botany", 3.0, "2015-01-01", 1, 2015, 0));
+            Assert.Throws<IndexOutOfRangeException>(() => employee.AddCourse("C3", "Chemistry", 3.0, "2020-01-01", 1, 2020, 0));
 
             Assert.StartsWith("Reimbursed for a total of 4 credits over 1 semesters.", employee.ReimbursedCredits());
             string courses = employee.ShowCourses();
             Assert.True(courses.IndexOf("Course ID: A1") < courses.IndexOf("Course ID: B2"));
             Assert.DoesNotContain("Botany", courses);
+            Assert.DoesNotContain("Chemistry", courses);
         }
 
         [Fact]

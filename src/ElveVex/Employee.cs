@@ -72,11 +72,14 @@ namespace ElveVex
 
         public void AddCourse(string id, string description, double grade, string date, double creditHours, int year, int season)
         {
+            // A year before 2010 or after 2019, or a season other than 0 or 1, has no semester
+            // row, so it throws before the course is added.
+            if (year < EDUCATION_START_YEAR || year > EDUCATION_START_YEAR + 9 || season < 0 || season > 1)
+                throw new IndexOutOfRangeException("The year must be from 2010 to 2019 and the season 0 or 1.");
             // Added before the totals are touched, so a duplicate ID throws and leaves the
             // semester sums unchanged.
             CourseList.Add(id, new Course(id, description, grade, date, creditHours, year, season));
-            // Year 2013 maps to row 3; years before 2010 or after 2019, or a season other than 0
-            // or 1, throw after the course was already added.
+            // Year 2013 maps to row 3.
             year -= EDUCATION_START_YEAR;
             semesterCredits[year, season] += creditHours;
             // Keeps grade weighted by hours so the semester average is sum divided by credits,
