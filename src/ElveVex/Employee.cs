@@ -74,7 +74,7 @@ namespace ElveVex
         {
             // A year before 2010 or after 2019, or a season other than 0 or 1, has no semester
             // row, so it throws before the course is added.
-            if (year < EDUCATION_START_YEAR || year > EDUCATION_START_YEAR + 9 || season < 0 || season > 1)
+            if (year < EDUCATION_START_YEAR || year >= EDUCATION_START_YEAR + semesterCredits.GetLength(0) || season < 0 || season >= semesterCredits.GetLength(1))
                 throw new IndexOutOfRangeException("The year must be from 2010 to 2019 and the season 0 or 1.");
             // Added before the totals are touched, so a duplicate ID throws and leaves the
             // semester sums unchanged.
