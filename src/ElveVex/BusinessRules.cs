@@ -39,20 +39,20 @@ namespace ElveVex
 		{
 			// Returns the first match only, so duplicate IDs after the first are unreachable; null
 			// means no match.
-			foreach(Employee b in this.employeeList)
+			foreach(Employee employee in this.employeeList)
 			{
-				if (b.EmpID == id)
-					return b;
+				if (employee.EmpID == id)
+					return employee;
 			}
 			return null;
 		}
 
 		public Employee SearchByLastName(string name)
 		{
-			foreach (Employee b in this.employeeList)
+			foreach (Employee employee in this.employeeList)
 			{
-				if (b.LastName == name)
-					return b;
+				if (employee.LastName == name)
+					return employee;
 			}
 			return null;
 		}
