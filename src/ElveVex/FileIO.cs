@@ -37,7 +37,7 @@ namespace ElveVex
                 saveFileDialog.Title = "Save Employee Database File.";
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    FileStream fs = (FileStream)saveFileDialog.OpenFile();
+                    Stream fs = saveFileDialog.OpenFile();
                     formatter.Serialize(fs, EmployeeDB);
                     fs.Close();
                 }
