@@ -62,7 +62,7 @@ namespace ElveVex
         }
 
         /// <summary>
-        /// Contructor for Sales
+        /// Constructor for Sales
         /// </summary>
         protected Salary(string empID, string empType, string firstName, string middleInitial, string lastName, string maritalStatus, string department,
             string title, string date, string benefits, double monthlySalary) : base(empID, empType, firstName, middleInitial,
